@@ -439,7 +439,7 @@ namespace TaskManager
             }
             if (AutoRefresh && !InRefresh)
             {
-                if (++ UpdateCount == UpdatePeriod)
+                if (++ UpdateCount >= UpdatePeriod)
                 {
                     UpdateInterval = 0;
                     RefreshList();
