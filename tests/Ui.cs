@@ -20,11 +20,9 @@ namespace TaskManager.Tests
         private readonly List<Process> programs = new List<Process>();
         private readonly List<Form> forms = new List<Form>();
 
-        public static T Get<T>(object target, string member)
+        public static T Get<T>(object target, string field)
         {
-            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-            FieldInfo field = target.GetType().GetField(member, flags);
-            return (T)(field != null ? field.GetValue(target) : target.GetType().GetProperty(member, flags).GetValue(target));
+            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
         public static void Call(Form1 form, string handler, params object[] args)
