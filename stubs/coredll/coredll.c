@@ -16,6 +16,7 @@
 #define WM_CLOSE 16
 #define SWP_SHOWWINDOW 0x40
 #define SWP_HIDEWINDOW 0x80
+#define TEXT 1024 /* bytes of UTF-8 text: room for the 256 characters Form1 asks for */
 
 typedef int (*Callback)(void *hwnd, int64_t lParam);
 
@@ -56,16 +57,16 @@ static size_t convert(const char *to, const char *from, char *in, size_t inlen, 
     return outlen - left;
 }
 
-/* A UTF-16 string from the caller, as UTF-8 in out (256 bytes). */
+/* A UTF-16 string from the caller, as UTF-8 in out (TEXT bytes). */
 static void utf8(const uint16_t *s, char *out)
 {
     size_t n = 0;
     while (s[n])
         n++;
-    out[convert("UTF-8", "UTF-16LE", (char *)s, n * 2, out, 255)] = 0;
+    out[convert("UTF-8", "UTF-16LE", (char *)s, n * 2, out, TEXT - 1)] = 0;
 }
 
-/* The window's title (_NET_WM_NAME, else WM_NAME) as UTF-8 in out (256 bytes); 0 when it has none. */
+/* The window's title (_NET_WM_NAME, else WM_NAME) as UTF-8 in out (TEXT bytes); 0 when it has none. */
 static int title(Window w, char *out)
 {
     XTextProperty prop;
@@ -75,7 +76,7 @@ static int title(Window w, char *out)
     begin();
     if (XGetTextProperty(dpy, w, &prop, XInternAtom(dpy, "_NET_WM_NAME", False)) || XGetWMName(dpy, w, &prop)) {
         if (Xutf8TextPropertyToTextList(dpy, &prop, &list, &n) >= Success && n > 0) {
-            strncat(out, list[0], 255);
+            strncat(out, list[0], TEXT - 1);
             XFreeStringList(list);
         }
         XFree(prop.value);
@@ -111,7 +112,7 @@ void *GetParent(void *hwnd)
 
 int GetWindowText(void *hwnd, uint16_t *buf, int max)
 {
-    char text[256];
+    char text[TEXT];
     size_t n = 0;
     if (max <= 0)
         return 0;
@@ -152,13 +153,13 @@ int PostMessage(void *hwnd, unsigned int msg, void *wParam, void *lParam)
     return end();
 }
 
-static char wantClass[256], wantTitle[256];
+static char wantClass[TEXT], wantTitle[TEXT];
 static Window found;
 
 /* Keeps FindWindow's search going (returns 1) until a window matches what is wanted. */
 static int match(void *hwnd, int64_t lParam)
 {
-    char text[256];
+    char text[TEXT];
     XClassHint hint;
     int ok = 1;
     if (wantClass[0]) {
