@@ -82,6 +82,7 @@ namespace TaskManager
                     process.EnableRaisingEvents = false;
                     process.StartInfo.FileName = file;
                     process.Start();
+                    process.Dispose();
                     // pause in order to allow time for new program to create its window
                     PauseForm(250);
                     SetListBox1ItemIndex(-1);
@@ -147,7 +148,10 @@ namespace TaskManager
             }
             IntPtr handle = Windows[j].Handle;
             Interop.SetForegroundWindow(handle);
-            MessageBox.Show("Do you want to close this app: " + winText + " ?");
+            if (MessageBox.Show("Do you want to close this app: " + winText + " ?", "", MessageBoxButtons.OKCancel) != DialogResult.OK)
+            {
+                return;
+            }
             // Close window gracefully (WM_CLOSE)
             bool ret = Interop.PostMessage(handle, 16u, IntPtr.Zero, IntPtr.Zero);
             if (!ret)
@@ -565,14 +569,15 @@ namespace TaskManager
         {
             int index = listBox1.SelectedIndex;
             // Row 0 is the header; selecting it restores the previously selected window row
-            // instead of leaving the header selected.
+            // instead of leaving the header selected, or selects none when a shorter list has no
+            // such row.
             if (index != -1 && index != 0)
             {
                 WindowListCurrentIndex = index;
             }
             if (index == 0)
             {
-                listBox1.SelectedIndex = WindowListCurrentIndex;
+                listBox1.SelectedIndex = WindowListCurrentIndex < listBox1.Items.Count ? WindowListCurrentIndex : -1;
                 index = WindowListCurrentIndex;
             }
         }

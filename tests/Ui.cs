@@ -87,11 +87,11 @@ namespace TaskManager.Tests
             return timer;
         }
 
-        /// <summary>Reads a message box into said and clicks its OK button.</summary>
-        public static void Ok(Form box, List<string> said)
+        /// <summary>Reads a message box into said and clicks its OK button, or the one named.</summary>
+        public static void Ok(Form box, List<string> said, string button = "OK")
         {
             said.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
-            Button(box, "OK").PerformClick();
+            Button(box, button).PerformClick();
         }
 
         public static Button Button(Control parent, string text)

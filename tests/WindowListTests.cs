@@ -25,9 +25,18 @@ namespace TaskManager.Tests
                 Form1.WindowDetail window = form.Windows.Single(w => w.WindowText == title);
                 Assert.Contains(" " + title.Substring(0, 30) + "  0x" + ((long)window.Handle).ToString("x").PadRight(8), rows);
 
-                ui.Program("Later Window");
+                Process later = ui.Program("Later Window");
                 Ui.Refresh(form);
                 Assert.Contains("Later Window", Ui.Titles(form));
+
+                ListBox list = Ui.Get<ListBox>(form, "listBox1");
+                list.SelectedIndex = list.Items.Count - 1;
+                later.Kill();
+                later.WaitForExit();
+                Ui.Pump(200);
+                Ui.Refresh(form);
+                list.SelectedIndex = 0;  // the header
+                Assert.Equal(-1, list.SelectedIndex);
             }
         }
 
@@ -72,15 +81,20 @@ namespace TaskManager.Tests
                 Form1 form = ui.Start();
                 Ui.Refresh(form);
                 var said = new List<string>();
-                using (Ui.Answer(box => Ui.Ok(box, said)))
+                string button = "Cancel";
+                using (Ui.Answer(box => Ui.Ok(box, said, button)))
                 {
                     Ui.Click(form, "btnEndTask");
                     Assert.Empty(said);
 
                     Ui.Select(form, "Closing Window");
                     Ui.Click(form, "btnEndTask");
+                    Assert.False(closing.WaitForExit(1000));
+                    button = "OK";
+                    Ui.Select(form, "Closing Window");
+                    Ui.Click(form, "btnEndTask");
                     Assert.True(closing.WaitForExit(5000));
-                    Assert.Equal(new[] { "Do you want to close this app: Closing Window ?" }, said);
+                    Assert.Equal(new[] { "Do you want to close this app: Closing Window ?" }, said.Distinct());
 
                     Ui.Select(form, "Gone Window");
                     gone.Kill();
