@@ -94,7 +94,7 @@ namespace TaskManager.Tests
                     Ui.Select(form, "Closing Window");
                     Ui.Click(form, "btnEndTask");
                     Assert.True(closing.WaitForExit(5000));
-                    Assert.Equal(new[] { "Do you want to close this app: Closing Window ?" }, said.Distinct());
+                    Assert.Equal(Enumerable.Repeat("Do you want to close this app: Closing Window ?", 2), said);
 
                     Ui.Select(form, "Gone Window");
                     gone.Kill();
