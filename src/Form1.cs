@@ -189,7 +189,7 @@ namespace TaskManager
         
         private bool InRefresh;
         private int RefreshTicks;
-        private int MaxRefreshTticks = 2;
+        private int MaxRefreshTicks = 2;
 
         // refresh list of windows
         private void btnRefresh_Click(object sender, EventArgs e)
@@ -202,7 +202,7 @@ namespace TaskManager
         private void RefreshList()
         {
             // InRefresh is never cleared here or in WndEnumProc; only timer1_Tick clears it, once
-            // RefreshTicks reaches MaxRefreshTticks. Until then manual and automatic refreshes are
+            // RefreshTicks reaches MaxRefreshTicks. Until then manual and automatic refreshes are
             // ignored.
             if (InRefresh)
             {
@@ -433,7 +433,7 @@ namespace TaskManager
                 // Post-increment: the flag clears on the third tick after the last enumeration
                 // callback. With a 1000 ms timer, Medium (UpdatePeriod 2) refreshes every 4 s,
                 // High every 3 s and Low every 7 s.
-                if (RefreshTicks ++ == MaxRefreshTticks)
+                if (RefreshTicks ++ == MaxRefreshTicks)
                 {
                     InRefresh = false;
                     // Restart the period count so the refresh below waits UpdatePeriod ticks from
@@ -553,12 +553,12 @@ namespace TaskManager
             listBox1.Items.Add(txt);
         }
 
-        public delegate void DelegatSetListBox1ItemIndex(int Index);
+        public delegate void DelegateSetListBox1ItemIndex(int Index);
         private void SetListBox1ItemIndex(int Index)
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new DelegatSetListBox1ItemIndex(SetListBox1ItemIndex), new object[] { Index });
+                this.Invoke(new DelegateSetListBox1ItemIndex(SetListBox1ItemIndex), new object[] { Index });
                 return;
             }
             WindowListCurrentIndex = Index;
