@@ -578,7 +578,6 @@ namespace TaskManager
             if (index == 0)
             {
                 listBox1.SelectedIndex = WindowListCurrentIndex < listBox1.Items.Count ? WindowListCurrentIndex : -1;
-                index = WindowListCurrentIndex;
             }
         }
 
